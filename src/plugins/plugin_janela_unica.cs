@@ -568,6 +568,7 @@ namespace plugins
 				// `>` and closing tag.
 				Log.WriteLine("soap transmite \n" + soapTransmite.Replace(">" + senha + "</wsse:Password>", ">****</wsse:Password>"));
 				HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+				request.ServerCertificateValidationCallback = ValidaCertificado;
 				request.Method = "POST";
 				request.ContentType = "text/xml; charset=utf-8";
 				request.Headers.Add("SOAPAction", "");
@@ -694,6 +695,7 @@ namespace plugins
 			try
 			{
 				HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+				request.ServerCertificateValidationCallback = ValidaCertificado;
 				if (url.ToLower().StartsWith("https"))
 				{
 					request.ClientCertificates.Add(certificado);
