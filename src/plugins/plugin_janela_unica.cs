@@ -131,11 +131,6 @@ namespace plugins
 				XmlNodeList xmlErro = xmlDocument.GetElementsByTagName("Fault", "*");
 				XmlNodeList xmlNodeProtocolo = xmlDocument.GetElementsByTagName("protocolo", "*");
 				XmlNodeList xmlNodeCreated = xmlDocument.GetElementsByTagName("Created", "*");
-				// `Created` is read before the fault check. A reply without a Timestamp therefore
-				// throws here, and even a real Fault comes out as the generic E99 message instead
-				// of its own text.
-				DateTime DhRecBanco = Convert.ToDateTime(xmlNodeCreated[0].InnerText);
-				string DataHoraRecebimento = DhRecBanco.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
 
 				// If the reply has neither a Fault nor a `protocolo`, `resposta` is left as the
 				// caller passed it.
@@ -147,11 +142,14 @@ namespace plugins
 				}
 				else if (xmlNodeProtocolo != null && xmlNodeProtocolo.Count > 0)
 				{
+					DateTime DhRecBanco = Convert.ToDateTime(xmlNodeCreated[0].InnerText).ToUniversalTime();
+					string DataHoraRecebimento = DhRecBanco.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
 					resposta = "<EnviarLoteRpsResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><NumeroLote>" + envio.EnviarLoteRpsEnvio.LoteRps.NumeroLote + "</NumeroLote><DataRecebimento>" + DataHoraRecebimento + "</DataRecebimento><Protocolo>" + xmlNodeProtocolo[0].InnerText + "</Protocolo></EnviarLoteRpsResposta>";
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
+				nfsecomum.Log.WriteLine("Erro ao ler a resposta: " + ex.Message);
 				resposta = "<EnviarLoteRpsResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaMensagemRetorno><MensagemRetorno><Codigo>E99</Codigo><Mensagem>Erro de exceção no plugin_janela_unica</Mensagem><Correcao>Verficiar Log do integrador para identificar erro.</Correcao></MensagemRetorno></ListaMensagemRetorno></EnviarLoteRpsResposta>";
 			}
 
@@ -212,8 +210,9 @@ namespace plugins
 					resposta = "<ConsultarLoteRpsResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><Situacao>3</Situacao><ListaMensagemRetorno><MensagemRetorno><Codigo>E99</Codigo><Mensagem>" + xmlFaultString[0].InnerText + "</Mensagem><Correcao>Realizar operação ConsultaLote</Correcao></MensagemRetorno></ListaMensagemRetorno></ConsultarLoteRpsResposta>";
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
+				nfsecomum.Log.WriteLine("Erro ao ler a resposta: " + ex.Message);
 				resposta = "<ConsultarLoteRpsResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><Situacao>3</Situacao><ListaMensagemRetorno><MensagemRetorno><Codigo>E99</Codigo><Mensagem>Erro de exceção no plugin_janela_unica</Mensagem><Correcao>Verficiar Log do integrador para identificar erro.</Correcao></MensagemRetorno></ListaMensagemRetorno></ConsultarLoteRpsResposta>";
 			}
 		}
@@ -285,8 +284,9 @@ namespace plugins
 					resposta = "<ConsultarNfseRpsResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaMensagemRetorno>" + Retorno + "</ListaMensagemRetorno></ConsultarNfseRpsResposta>";
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
+				nfsecomum.Log.WriteLine("Erro ao ler a resposta: " + ex.Message);
 				resposta = "<ConsultarNfseRpsResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaMensagemRetorno><MensagemRetorno><Codigo>E99</Codigo><Mensagem>Erro de exceção no plugin_janela_unica</Mensagem><Correcao>Verficiar Log do integrador para identificar erro.</Correcao></MensagemRetorno></ListaMensagemRetorno></ConsultarNfseRpsResposta>";
 			}
 		}
@@ -353,8 +353,9 @@ namespace plugins
 					resposta = "<ConsultarNfseFaixaResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaMensagemRetorno>" + Retorno + "</ListaMensagemRetorno></ConsultarNfseFaixaResposta>";
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
+				nfsecomum.Log.WriteLine("Erro ao ler a resposta: " + ex.Message);
 				resposta = "<ConsultarNfseFaixaResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaMensagemRetorno><MensagemRetorno><Codigo>E99</Codigo><Mensagem>Erro de exceção no plugin_janela_unica</Mensagem><Correcao>Verficiar Log do integrador para identificar erro.</Correcao></MensagemRetorno></ListaMensagemRetorno></ConsultarNfseFaixaResposta>";
 			}
 		}
@@ -623,8 +624,7 @@ namespace plugins
 			string timeStamp = Funcoes.FunGenericas.BuscaComplementosConfigurador(cnpj, "TimeStamp");
 
 			// The `TimeStamp` setting is read as three colon-separated parts: hours, minutes and
-			// then milliseconds, not seconds. For example, "03:00:01" adds 3 h, 0 min and 1 ms to
-			// local time.
+			// seconds. For example, "03:00:01" adds 3 h, 0 min and 1 s to local time.
 			if (timeStamp != "")
 			{
 				try
@@ -648,7 +648,7 @@ namespace plugins
 					}
 					DateTime amanha = agora.AddHours(Convert.ToInt64(timeStampSplit[0]));
 					amanha = amanha.AddMinutes(Convert.ToInt64(timeStampSplit[1]));
-					agora = amanha.AddMilliseconds(Convert.ToInt64(timeStampSplit[2]));
+					agora = amanha.AddSeconds(Convert.ToInt64(timeStampSplit[2]));
 
 				}
 				catch (Exception ex)

@@ -116,14 +116,14 @@ namespace janela_unica_ws
 			Responde(contexto.Response, corpo);
 		}
 
-		// Toda resposta, falhas inclusive, leva o wsu:Timestamp que o plug-in lê.
+		// As respostas levam o wsu:Timestamp que o plug-in lê; as falhas vêm sem cabeçalho de segurança.
 		private static void Responde(HttpListenerResponse resposta, string corpo)
 		{
 			DateTime agora = DateTime.UtcNow;
-			string envelope = "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><soap:Header>"
-				+ "<wsse:Security xmlns:wsse=\"http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-secext-1.0.xsd\" xmlns:wsu=\"http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-utility-1.0.xsd\">"
+			string envelope = "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">"
+				+ (resposta.StatusCode == 500 ? "" : "<soap:Header><wsse:Security xmlns:wsse=\"http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-secext-1.0.xsd\" xmlns:wsu=\"http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-utility-1.0.xsd\">"
 				+ "<wsu:Timestamp><wsu:Created>" + agora.ToString("yyyy-MM-ddTHH:mm:ss.fffZ", CultureInfo.InvariantCulture) + "</wsu:Created><wsu:Expires>"
-				+ agora.AddMinutes(5).ToString("yyyy-MM-ddTHH:mm:ss.fffZ", CultureInfo.InvariantCulture) + "</wsu:Expires></wsu:Timestamp></wsse:Security></soap:Header>"
+				+ agora.AddMinutes(5).ToString("yyyy-MM-ddTHH:mm:ss.fffZ", CultureInfo.InvariantCulture) + "</wsu:Expires></wsu:Timestamp></wsse:Security></soap:Header>")
 				+ "<soap:Body>" + corpo + "</soap:Body></soap:Envelope>";
 			byte[] dados = Encoding.UTF8.GetBytes(envelope);
 			resposta.ContentType = "text/xml; charset=utf-8";

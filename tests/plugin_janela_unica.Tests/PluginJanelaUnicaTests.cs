@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -118,9 +119,17 @@ namespace plugin_janela_unica.Tests
 		[InlineData("99888777000166")] // sem opções: transmite
 		public void EnviarLoteRps_PelasDuasTransmissoes_InformaProtocolo(string cpfCnpj)
 		{
-			string resposta = EnviaLote(Lote(cpfCnpj));
+			// No fuso dos usuários, o wsu:Created em UTC da resposta tem de voltar como DataRecebimento UTC.
+			string fuso = Environment.GetEnvironmentVariable("TZ");
+			Environment.SetEnvironmentVariable("TZ", "America/Sao_Paulo");
+			TimeZoneInfo.ClearCachedData();
+			string resposta;
+			try { resposta = EnviaLote(Lote(cpfCnpj)); }
+			finally { Environment.SetEnvironmentVariable("TZ", fuso); TimeZoneInfo.ClearCachedData(); }
 			Assert.Equal("1", Valor(resposta, "Protocolo"));
 			Assert.Equal("1", Valor(resposta, "NumeroLote"));
+			DateTime recebimento = DateTime.Parse(Valor(resposta, "DataRecebimento"), CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal);
+			Assert.InRange((DateTime.UtcNow - recebimento).TotalMinutes, -1, 1);
 			Assert.Equal(2, LoteRecebido().recibosProvisoriosDeServicos.Length);
 		}
 
