@@ -11,7 +11,6 @@ using Microsoft.Web.Services2.Security.Tokens;
 using System.Xml.Serialization;
 using Funcoes;
 using System.Security.Cryptography;
-using static plugins.plugin_janela_unica;
 
 namespace plugins
 {
@@ -164,7 +163,6 @@ namespace plugins
 		public void BeltaroConsultarLoteRps(BeltaroConsultarLoteRpsEnvio envio, string url, X509Certificate2 certificado, ref string resposta)
 		{
 			nfsecomum.Log.WriteLine("plugin_janela_unica BeltaroConsultarLoteRps " + VERSAO);
-			string strSoap = "<soapenv:Body><v09:buscarLote><tipofiltroLote>2</tipofiltroLote><filtroLote>" + envio.ConsultarLoteRpsEnvio.Protocolo + "</filtroLote></v09:buscarLote></soapenv:Body></soapenv:Envelope>";
 			// This query always uses `TransmiteWebservice`, regardless of the
 			// `TransmiteWebservice` configurator option that the other operations check.
 			string SOAP_Body = string.Format(@"<v09:buscarLote>
