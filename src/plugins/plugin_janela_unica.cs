@@ -390,7 +390,6 @@ namespace plugins
 				tcInfDeclaracaoPrestacaoServico Orig = orig.EnviarLoteRpsEnvio.LoteRps.ListaRps[k].InfDeclaracaoPrestacaoServico;
 				reciboProvisorioDeServico Rps = dest.recibosProvisoriosDeServicos[k];
 				tcInfRps Inf = orig.EnviarLoteRpsEnvio.LoteRps.ListaRps[k].InfDeclaracaoPrestacaoServico.Rps;
-				identificacaoPrestacaoServico Dest2 = Rps.identificacaoPrestacaoServico;
 				tcDadosServico Serv = Orig.Servico;
 
 				if (opcaoEnviarServicos.Equals("sim", StringComparison.OrdinalIgnoreCase))
@@ -427,40 +426,40 @@ namespace plugins
 				Dest.incentivoFiscal = Orig.IncentivoFiscal;
 				tcValoresDeclaracaoServico decServ = Serv.Valores;
 
-				Dest2.valorServico = decServ.ValorServicos;
-				AtribuirValorSeDiferenteDeZero(naoEnviarValoresZerados, decServ.ValorDeducoes, out Dest2.valorDeducoes, out Dest2.valorDeducoesSpecified);
-				AtribuirValorSeDiferenteDeZero(naoEnviarValoresZerados, decServ.ValorPis, out Dest2.valorPis, out Dest2.valorPisSpecified);
-				AtribuirValorSeDiferenteDeZero(naoEnviarValoresZerados, decServ.ValorCofins, out Dest2.valorConfins, out Dest2.valorConfinsSpecified);
-				AtribuirValorSeDiferenteDeZero(naoEnviarValoresZerados, decServ.ValorCsll, out Dest2.valorCsll, out Dest2.valorCsllSpecified);
-				AtribuirValorSeDiferenteDeZero(naoEnviarValoresZerados, decServ.ValorInss, out Dest2.valorInss, out Dest2.valorInssSpecified);
-				AtribuirValorSeDiferenteDeZero(naoEnviarValoresZerados, decServ.ValorIr, out Dest2.valorIr, out Dest2.valorIrSpecified);
-				AtribuirValorSeDiferenteDeZero(naoEnviarValoresZerados, decServ.OutrasRetencoes, out Dest2.outrasRetencoes, out Dest2.outrasRetencoesSpecified);
-				AtribuirValorSeDiferenteDeZero(naoEnviarValoresZerados, decServ.ValorIss, out Dest2.valorIss, out Dest2.valorIssSpecified);
-				AtribuirValorSeDiferenteDeZero(naoEnviarValoresZerados, decServ.DescontoIncondicionado, out Dest2.descontoIncondicionado, out Dest2.descontoIncondicionadoSpecified);
-				AtribuirValorSeDiferenteDeZero(naoEnviarValoresZerados, decServ.DescontoCondicionado, out Dest2.descontoCondicionado, out Dest2.descontoCondicionadoSpecified);
-				Dest2.aliquota = decServ.Aliquota;
-				Dest2.aliquotaSpecified = decServ.AliquotaSpecified;
-				Dest2.issRetido = Serv.IssRetido;
-				Dest2.responsavelRetencao = Serv.ResponsavelRetencao;
-				Dest2.itemListaServico = Serv.ItemListaServico;
-				Dest2.codigoCnae = Serv.CodigoCnae.ToString();
-				Dest2.codigoTributacaoMunicipio = Serv.CodigoTributacaoMunicipio;
-				Dest2.discriminacao = Serv.Discriminacao;
-				Dest2.municipioPrestacaoServico = Serv.CodigoMunicipio;
-				Dest2.paisPrestacaoServico = Convert.ToInt32(Serv.CodigoPais);
-				Dest2.competencia = Inf.DataEmissao;
-				Dest2.exigibilidadeIss = Serv.ExigibilidadeISS;
+				Dest.valorServico = decServ.ValorServicos;
+				AtribuirValorSeDiferenteDeZero(naoEnviarValoresZerados, decServ.ValorDeducoes, out Dest.valorDeducoes, out Dest.valorDeducoesSpecified);
+				AtribuirValorSeDiferenteDeZero(naoEnviarValoresZerados, decServ.ValorPis, out Dest.valorPis, out Dest.valorPisSpecified);
+				AtribuirValorSeDiferenteDeZero(naoEnviarValoresZerados, decServ.ValorCofins, out Dest.valorConfins, out Dest.valorConfinsSpecified);
+				AtribuirValorSeDiferenteDeZero(naoEnviarValoresZerados, decServ.ValorCsll, out Dest.valorCsll, out Dest.valorCsllSpecified);
+				AtribuirValorSeDiferenteDeZero(naoEnviarValoresZerados, decServ.ValorInss, out Dest.valorInss, out Dest.valorInssSpecified);
+				AtribuirValorSeDiferenteDeZero(naoEnviarValoresZerados, decServ.ValorIr, out Dest.valorIr, out Dest.valorIrSpecified);
+				AtribuirValorSeDiferenteDeZero(naoEnviarValoresZerados, decServ.OutrasRetencoes, out Dest.outrasRetencoes, out Dest.outrasRetencoesSpecified);
+				AtribuirValorSeDiferenteDeZero(naoEnviarValoresZerados, decServ.ValorIss, out Dest.valorIss, out Dest.valorIssSpecified);
+				AtribuirValorSeDiferenteDeZero(naoEnviarValoresZerados, decServ.DescontoIncondicionado, out Dest.descontoIncondicionado, out Dest.descontoIncondicionadoSpecified);
+				AtribuirValorSeDiferenteDeZero(naoEnviarValoresZerados, decServ.DescontoCondicionado, out Dest.descontoCondicionado, out Dest.descontoCondicionadoSpecified);
+				Dest.aliquota = decServ.Aliquota;
+				Dest.aliquotaSpecified = decServ.AliquotaSpecified;
+				Dest.issRetido = Serv.IssRetido;
+				Dest.responsavelRetencao = Serv.ResponsavelRetencao;
+				Dest.itemListaServico = Serv.ItemListaServico;
+				Dest.codigoCnae = Serv.CodigoCnae.ToString();
+				Dest.codigoTributacaoMunicipio = Serv.CodigoTributacaoMunicipio;
+				Dest.discriminacao = Serv.Discriminacao;
+				Dest.municipioPrestacaoServico = Serv.CodigoMunicipio;
+				Dest.paisPrestacaoServico = Convert.ToInt32(Serv.CodigoPais);
+				Dest.competencia = Inf.DataEmissao;
+				Dest.exigibilidadeIss = Serv.ExigibilidadeISS;
 
 				// For exigibilidade 1, 6 or 7, the incidence municipality is set to the service
 				// municipality. Otherwise it stays unspecified.
 				if (Serv.ExigibilidadeISS == 1 || Serv.ExigibilidadeISS == 6 || Serv.ExigibilidadeISS == 7)
 				{
-					Dest2.municipioIncidenciaSpecified = true;
-					Dest2.municipioIncidencia = Serv.CodigoMunicipio;
+					Dest.municipioIncidenciaSpecified = true;
+					Dest.municipioIncidencia = Serv.CodigoMunicipio;
 				}
 
 				Rps.prestadorServico = new prestadorServico();
-				Dest2.numeroProcesso = Serv.NumeroProcesso;
+				Dest.numeroProcesso = Serv.NumeroProcesso;
 				Rps.prestadorServico.cpfCnpj = Orig.Prestador.CpfCnpj.Item;
 				Rps.prestadorServico.inscricaoMunicipal = Orig.Prestador.InscricaoMunicipal;
 				if (Orig.Tomador != null)
@@ -489,7 +488,7 @@ namespace plugins
 						// `ComplementoServicos` is indexed here by the RPS position `k`. With
 						// exigibilidade 4 and a tomador present, it needs at least k+1 entries.
 						if (orig.ComplementoServicos[k].Servico.CodigoPais != null)
-							Dest2.paisPrestacaoServico = Convert.ToInt32(orig.ComplementoServicos[k].Servico.CodigoPais);
+							Dest.paisPrestacaoServico = Convert.ToInt32(orig.ComplementoServicos[k].Servico.CodigoPais);
 					}
 					if (T.Endereco != null)
 					{
