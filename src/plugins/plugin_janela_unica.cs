@@ -64,15 +64,15 @@ namespace plugins
 			// one call.
 			byte[] writebuffer = new byte[memoryStream.Length];
 			memoryStream.Read(writebuffer, 0, (int)memoryStream.Length);
-			string xML_String = System.Text.Encoding.UTF8.GetString(writebuffer);
+			string xmlString = System.Text.Encoding.UTF8.GetString(writebuffer);
 
 			XmlDocument doc = new XmlDocument();
-			nfsecomum.Log.WriteLine("ENVIO convertido com quebra de linha\r\n" + xML_String);
+			nfsecomum.Log.WriteLine("ENVIO convertido com quebra de linha\r\n" + xmlString);
 			// The XML is validated and sent after this flattening, not in the logged original
 			// form.
-			xML_String = retiraQuebraLinha(xML_String);
-			nfsecomum.Log.WriteLine("ENVIO convertido sem querbra de linha\r\n" + xML_String);
-			doc.LoadXml(xML_String);
+			xmlString = retiraQuebraLinha(xmlString);
+			nfsecomum.Log.WriteLine("ENVIO convertido sem querbra de linha\r\n" + xmlString);
+			doc.LoadXml(xmlString);
 			// The adapted schema is used when `EnviarSubitens` is on, which is also when
 			// `ConverteEnviarLoteRpsEnvio` fills the `itens` list.
 			if (opcaoEnviarServicos.Equals("sim", StringComparison.OrdinalIgnoreCase))
@@ -88,15 +88,15 @@ namespace plugins
 			// shape. The first replace only matches if the serializer writes the root with exactly
 			// these two namespace declarations in this order. Otherwise the root keeps the name
 			// `loteRPS`.
-			xML_String = xML_String.Replace("<loteRPS xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">", "<loteRPServico>");
-			xML_String = xML_String.Replace("</loteRPS>", "</loteRPServico>");
+			xmlString = xmlString.Replace("<loteRPS xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">", "<loteRPServico>");
+			xmlString = xmlString.Replace("</loteRPS>", "</loteRPServico>");
 			// The XML declaration has to go, because the text is embedded inside the SOAP body,
 			// and a declaration is only allowed at the very start of a document.
-			xML_String = xML_String.Replace("<?xml version=\"1.0\"?>", "");
+			xmlString = xmlString.Replace("<?xml version=\"1.0\"?>", "");
 			// This wraps the entire contents of `recibosProvisoriosDeServicos` in one extra
 			// `reciboProvisorioDeServico` element, whatever the number of receipts.
-			xML_String = xML_String.Replace("<recibosProvisoriosDeServicos>", "<recibosProvisoriosDeServicos><reciboProvisorioDeServico>");
-			xML_String = xML_String.Replace("</recibosProvisoriosDeServicos>", "</reciboProvisorioDeServico></recibosProvisoriosDeServicos>");
+			xmlString = xmlString.Replace("<recibosProvisoriosDeServicos>", "<recibosProvisoriosDeServicos><reciboProvisorioDeServico>");
+			xmlString = xmlString.Replace("</recibosProvisoriosDeServicos>", "</reciboProvisorioDeServico></recibosProvisoriosDeServicos>");
 			string Retorno = "";
 
 			if (opcaoEnviarLoteRps.Equals("sim", StringComparison.OrdinalIgnoreCase))
@@ -104,7 +104,7 @@ namespace plugins
 				// `TransmiteWebservice` adds the envelope, header and Body tags itself, so only
 				// the operation element goes here.
 				string SOAP_Body = string.Format(
-						   @"<v09:gerarNfse>{0}</v09:gerarNfse>", xML_String);
+						   @"<v09:gerarNfse>{0}</v09:gerarNfse>", xmlString);
 
 				nfsecomum.Log.WriteLine("Soap body " + SOAP_Body);
 				Retorno = TransmiteWebservice(url, envio.Credenciais.Usuario, envio.Credenciais.Senha, SOAP_Body, certificado);
@@ -114,7 +114,7 @@ namespace plugins
 				// `transmite` writes only the header, so this string has to close Body and
 				// Envelope itself.
 				string SOAP_Body =
-				"<soapenv:Body><v09:gerarNfse>" + xML_String + "</v09:gerarNfse></soapenv:Body></soapenv:Envelope>";
+				"<soapenv:Body><v09:gerarNfse>" + xmlString + "</v09:gerarNfse></soapenv:Body></soapenv:Envelope>";
 				Retorno = transmite(url, certificado, "", SOAP_Body, envio.Credenciais, envio.Ambiente, envio.EnviarLoteRpsEnvio.LoteRps.CpfCnpj.Item);
 			}
 			// The prefixes and the exception class name are stripped before the reply is parsed
@@ -615,7 +615,7 @@ namespace plugins
 
 		private string transmite(string url, X509Certificate2 certificado, string soapAction, string soapResp, tcCredenciais credenciais, string ambiente, string cnpj)
 		{
-			string Sincrono = "";
+			string Retorno = "";
 			DateTime agora = DateTime.Now;
 			// Se for produção e não tiver configuração no config ou no configurador vai pegar o horario do ambiente de produção 
 			string timeStamp = Funcoes.FunGenericas.BuscaComplementosConfigurador(cnpj, "TimeStamp");
@@ -627,25 +627,25 @@ namespace plugins
 				try
 				{
 					string[] timeStampSplit = timeStamp.Split(':');
-					for (int intrator = 0; timeStampSplit.Length > intrator; intrator++)
+					for (int i = 0; timeStampSplit.Length > i; i++)
 					{
-						if (!timeStampSplit[intrator].Equals("00"))// Irá verificar se existe alguma hora ou minuto zero a esquerda. Ex: "03:00:01" --> "3:0:1"
+						if (!timeStampSplit[i].Equals("00"))// Irá verificar se existe alguma hora ou minuto zero a esquerda. Ex: "03:00:01" --> "3:0:1"
 						{
 							// A part made only of zeros other than "00", such as "000", trims to
 							// "". `Convert.ToInt64` then throws and the catch below logs it. Fewer
 							// than three parts also throws. In both cases `agora` keeps the
 							// unshifted local time, because it is assigned only after all three
 							// additions succeed.
-							timeStampSplit[intrator] = timeStampSplit[intrator].TrimStart('0');
+							timeStampSplit[i] = timeStampSplit[i].TrimStart('0');
 						}
 						else
 						{
-							timeStampSplit[intrator] = "0";
+							timeStampSplit[i] = "0";
 						}
 					}
-					DateTime amanha = agora.AddHours(Convert.ToInt64(timeStampSplit[0]));
-					amanha = amanha.AddMinutes(Convert.ToInt64(timeStampSplit[1]));
-					agora = amanha.AddSeconds(Convert.ToInt64(timeStampSplit[2]));
+					DateTime agoraAjustado = agora.AddHours(Convert.ToInt64(timeStampSplit[0]));
+					agoraAjustado = agoraAjustado.AddMinutes(Convert.ToInt64(timeStampSplit[1]));
+					agora = agoraAjustado.AddSeconds(Convert.ToInt64(timeStampSplit[2]));
 
 				}
 				catch (Exception ex)
@@ -718,7 +718,7 @@ namespace plugins
 					{
 						using (StreamReader reader = new StreamReader(response.GetResponseStream()))
 						{
-							Sincrono = reader.ReadToEnd();
+							Retorno = reader.ReadToEnd();
 						}
 					}
 				}
@@ -731,13 +731,13 @@ namespace plugins
 					{
 						using (StreamReader reader = new StreamReader(response.GetResponseStream()))
 						{
-							Sincrono = reader.ReadToEnd();
+							Retorno = reader.ReadToEnd();
 						}
 					}
 				}
 			}
 
-			return Sincrono;
+			return Retorno;
 		}
 
 		//Retira da String as quebras de linha
